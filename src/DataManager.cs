@@ -137,7 +137,7 @@ public class DataManager : MonoBehaviour
             // A level unlocks once the one before it is complete: level n stays locked while n-1
             // is above the stored value.
             level.IsLocked = (count - 1) > stardardLevel;
-            level.Mestories = new MestoryModel[step];
+            level.Mestories = new MestoryModel[Math.Min(step, totalCount - sum)];
             level.desTitle = "成语";
             level.desContent = string.Empty;
             for (int index = sum; index < sum + step && index < totalCount; index++)
@@ -157,8 +157,7 @@ public class DataManager : MonoBehaviour
 
             // The step for the next level grows with the level count: levels 1-20 hold 1 idiom
             // each, levels 21-50 hold 2, and so on up to 14 per level from level 1601. The last
-            // level can be shorter, because the inner loop stops at totalCount, but its Mestories
-            // array still has step slots, so the trailing entries stay null.
+            // level can be shorter: it holds only the idioms that are left.
             if (count < 20)
                 step = 1;
             else if (count < 50)
@@ -268,14 +267,14 @@ public class DataManager : MonoBehaviour
             }
             maxPage = page;
         }
-        // The closing 全文 level gathers every phrase from all pages. It is learned only after the
-        // level past the last page is complete, and it unlocks right after the last page.
+        // The closing 全文 level gathers every phrase from all pages. Its index is maxPage: it
+        // unlocks once the last page is complete and is learned once itself is complete.
         levels.Add(maxLevel);
         maxLevel.Title = "全文";
         maxLevel.desTitle = "弟子规";
         maxLevel.desContent = maxContent;
-        maxLevel.IsLearned = (maxPage + 1 <= stardardLevel);
-        maxLevel.IsLocked = (maxPage > stardardLevel);
+        maxLevel.IsLearned = (maxPage <= stardardLevel);
+        maxLevel.IsLocked = (maxPage - 1 > stardardLevel);
         maxLevel.Mestories = maxMestory.ToArray();
         yield return Ninja.JumpToUnity;
         this.levelDict.Add(dzgTitle, levels);
@@ -423,8 +422,8 @@ public class DataManager : MonoBehaviour
         maxLevel.Title = "全文";
         maxLevel.desTitle = szjTitle;
         maxLevel.desContent = maxContent;
-        maxLevel.IsLearned = (maxPage + 1 <= stardardLevel);
-        maxLevel.IsLocked = (maxPage > stardardLevel);
+        maxLevel.IsLearned = (maxPage <= stardardLevel);
+        maxLevel.IsLocked = (maxPage - 1 > stardardLevel);
         maxLevel.Mestories = maxMestory.ToArray();
         yield return Ninja.JumpToUnity;
         this.levelDict.Add(szjTitle, levels);
@@ -507,8 +506,8 @@ public class DataManager : MonoBehaviour
         maxLevel.Title = "全文";
         maxLevel.desTitle = qzwTitle;
         maxLevel.desContent = maxContent;
-        maxLevel.IsLearned = (maxPage + 1 <= stardardLevel);
-        maxLevel.IsLocked = (maxPage > stardardLevel);
+        maxLevel.IsLearned = (maxPage <= stardardLevel);
+        maxLevel.IsLocked = (maxPage - 1 > stardardLevel);
         maxLevel.Mestories = maxMestory.ToArray();
         yield return Ninja.JumpToUnity;
         this.levelDict.Add(qzwTitle, levels);
