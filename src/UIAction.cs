@@ -26,6 +26,7 @@ public class UIAction : MonoBehaviour, IAdShowComplete
 
     void Start()
     {
+        EnterScene();
         RefreshTipsCount();
     }
 
