@@ -10,14 +10,6 @@ using UnityEngine.UI;
 
 namespace Host
 {
-    /// <summary>
-    /// A button in a scene: `click NAME` calls what the button calls.
-    /// </summary>
-    public class Button : MonoBehaviour
-    {
-        public Action onClick;
-    }
-
     public static class Program
     {
         const string Usage = "commands: show, click NAME, trace R,C R,C ..., answer N, wait S, quit";
@@ -137,7 +129,7 @@ namespace Host
             }
             try
             {
-                button.onClick();
+                button.onClick.Invoke();
             }
             catch (Exception e)
             {

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -17,6 +18,8 @@ namespace Host
             SceneManager.Register("Start", Start);
             SceneManager.Register("Help", Help);
             SceneManager.Register("Game", Game);
+            SceneManager.Register("LearnSelect", LearnSelect);
+            SceneManager.Register("SubSelect", SubSelect);
         }
 
         // A UI object under parent.
@@ -35,10 +38,10 @@ namespace Host
             return Make(name, parent, typeof(Text), typeof(FontLocale)).GetComponent<Text>();
         }
 
-        static GameObject Tap(string name, GameObject parent, Action onClick)
+        static GameObject Tap(string name, GameObject parent, UnityAction onClick)
         {
             GameObject go = Make(name, parent);
-            go.AddComponent<Button>().onClick = onClick;
+            go.AddComponent<Button>().onClick.AddListener(onClick);
             return go;
         }
 
@@ -277,6 +280,39 @@ namespace Host
             Tap("CloseDes", game.desPannel, () => game.desPannel.SetActive(false));
             game.desPannel.SetActive(false);
             game.completePrefab = Make("Complete", prefabs);
+        }
+
+        // Back on the learn scenes is a SceneTransition to the scene before.
+        static void Back(GameObject root, string scene)
+        {
+            SceneTransition back = Make("Back", root).AddComponent<SceneTransition>();
+            back.scene = scene;
+            back.duration = Config.SceneAnimateTime;
+            back.gameObject.AddComponent<Button>().onClick.AddListener(back.PerformTransition);
+        }
+
+        static void LearnSelect()
+        {
+            GameObject root = Canvas();
+            LearnSelectController learn = Make("LearnSelectUI", root).AddComponent<LearnSelectController>();
+            learn.bookArea = Make("Books", root);
+            learn.bookPrefab = Make("Book", Prefabs(), typeof(Text), typeof(FontLocale), typeof(Button));
+            Back(root, "Start");
+        }
+
+        static void SubSelect()
+        {
+            GameObject root = Canvas();
+            SubSelectController levels = Make("SubSelectUI", root).AddComponent<SubSelectController>();
+            levels.cellArea = Make("Levels", root);
+            levels.cellPrefab = Make("Level", Prefabs(), typeof(Button));
+            LevelCell cell = levels.cellPrefab.AddComponent<LevelCell>();
+            cell.MidBg = Make("MidBg", levels.cellPrefab, typeof(Image)).GetComponent<Image>();
+            cell.LightBg = Make("LightBg", levels.cellPrefab, typeof(Image)).GetComponent<Image>();
+            cell.Icon = Make("Icon", levels.cellPrefab, typeof(Image)).GetComponent<Image>();
+            cell.EnableForeImg = Make("EnableForeImg", levels.cellPrefab, typeof(Image)).GetComponent<Image>();
+            cell.Title = Label("Title", levels.cellPrefab);
+            Back(root, "LearnSelect");
         }
     }
 }

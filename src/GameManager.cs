@@ -123,9 +123,8 @@ public class GameManager : MonoBehaviour {
 
             int nextIndex = Instance.SelectIndex + 1;
             if (nextIndex < Instance.levelModel.Count) {
-                // Unlocking the next level also resets its learned flag to false.
+                // Unlocks the next level; a level already learned stays learned.
                 Instance.levelModel[nextIndex].IsLocked = false;
-                Instance.levelModel[nextIndex].IsLearned = false;
             }
         }
     }

@@ -1,7 +1,53 @@
-// Stand-in for Unity's UI (UnityEngine.UI): texts, images, the canvas raycaster and the grid
-// layout, as plain state. Nothing is laid out or drawn.
+// Stand-in for Unity's UI (UnityEngine.UI, UnityEngine.Events): texts, images, buttons, the canvas
+// raycaster and the grid layout, as plain state. Nothing is laid out or drawn; the host clicks.
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public class UnityEvent
+    {
+        readonly List<UnityAction> listeners = new List<UnityAction>();
+
+        public void AddListener(UnityAction call)
+        {
+            listeners.Add(call);
+        }
+
+        public void Invoke()
+        {
+            foreach (UnityAction call in listeners.ToArray())
+                call();
+        }
+    }
+}
+
 namespace UnityEngine.UI
 {
+    public class Button : Behaviour
+    {
+        public class ButtonClickedEvent : UnityEvent
+        {
+        }
+
+        ButtonClickedEvent clicked;
+
+        /// <summary>
+        /// Each button, a clone too, has its own listeners.
+        /// </summary>
+        public ButtonClickedEvent onClick
+        {
+            get
+            {
+                if (clicked == null)
+                    clicked = new ButtonClickedEvent();
+                return clicked;
+            }
+        }
+    }
+
     public class Graphic : Behaviour
     {
         public Color color = Color.white;

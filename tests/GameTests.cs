@@ -71,7 +71,7 @@ public class GameTests
         {
             GameManager.Instance.IsNeedHelp = 0;
             play.Do("wait 4");
-            GameObject.Find("Exam").GetComponent<Host.Button>().onClick();
+            GameObject.Find("Exam").GetComponent<Button>().onClick.Invoke();
             Engine.Run(0.46f);
             Assert.Equal("Game", SceneManager.activeSceneName);
             Assert.True(GameObject.Find("UIRoot").transform.position.x < 0);
