@@ -25,13 +25,10 @@ namespace GoogleMobileAds.Api
 
     public class AdFailedToLoadEventArgs : EventArgs
     {
-        public string Message;
     }
 
     public class Reward : EventArgs
     {
-        public string Type;
-        public double Amount;
     }
 
     public class AdSize
@@ -133,7 +130,7 @@ namespace GoogleMobileAds.Api
             loaded = false;
             Console.WriteLine("rewarded video shown");
             if (OnAdRewarded != null)
-                OnAdRewarded(this, new Reward { Type = "video", Amount = 1 });
+                OnAdRewarded(this, new Reward());
         }
     }
 }

@@ -220,7 +220,7 @@ public class GameTests
             play.Exam();
             string[] tiles = Play.Traces()[0].Split(' ');
             string trace = "trace " + tiles[1] + " " + tiles[2];
-            Transform trails = GameObject.Find("SwipeEffect").transform;
+            GameObject trails = GameObject.Find("SwipeEffect");
             play.Do(trace);
             Assert.Equal(2, trails.GetComponentsInChildren<SpriteRenderer>().Length);
             play.Do("wait 0");

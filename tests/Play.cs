@@ -105,12 +105,10 @@ public sealed class Play : IDisposable
     /// <summary>
     /// Traces every answer on every board, one board after another.
     /// </summary>
-    public string SolveAll()
+    public void SolveAll()
     {
-        string output = "";
-        for (List<string> traces = Traces(); traces.Count > 0; traces = Traces())
-            output += Do(traces.ToArray());
-        return output;
+        for (int boards = 0; boards < 30 && Traces().Count > 0; boards++)
+            Do(Traces().ToArray());
     }
 
     public void Dispose()
