@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using GoogleMobileAds.Api;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -61,6 +62,20 @@ public class GameTests
             Assert.Contains("== scene Start ==", play.Do("wait 3"));
             play.Do("wait 3");
             Assert.Equal("最高纪录：状元", play.Text("HighScore"));
+        }
+    }
+
+    [Fact]
+    public void AnExamNoBetterThanTheHighScoreKeepsItButStillAddsPoints()
+    {
+        using (Play play = new Play())
+        {
+            play.Exam();
+            GameManager.Instance.HighScore = 101;
+            play.SolveAll();
+            Assert.Equal("状元", play.Text("Score"));
+            Assert.Equal(101, GameManager.Instance.HighScore);
+            Assert.Equal(10, DataManager.Instance.PlayerLevelNum);
         }
     }
 
@@ -162,6 +177,9 @@ public class GameTests
             play.Do("click WatchAd");
             Assert.Equal("当前还剩下12个提示。", play.Text("shopAlertLabel"));
             Assert.Equal("使用提示(12)", play.Text("TipLabel"));
+            Advertisement.FillForTest("video");
+            play.Do("click WatchAd");
+            Assert.Equal("使用提示(14)", play.Text("TipLabel"));
         }
     }
 
