@@ -107,8 +107,13 @@ public sealed class Play : IDisposable
     /// </summary>
     public void SolveAll()
     {
-        for (int boards = 0; boards < 30 && Traces().Count > 0; boards++)
-            Do(Traces().ToArray());
+        for (int boards = 0; boards < 30; boards++)
+        {
+            List<string> traces = Traces();
+            if (traces.Count == 0)
+                return;
+            Do(traces.ToArray());
+        }
     }
 
     public void Dispose()
