@@ -212,8 +212,8 @@ public class DataManager : MonoBehaviour
         int maxPage = 0;
         string maxContent = string.Empty;
         // Entries with a nonzero Page start a level. The following entries with the same page
-        // number are appended as further lines. Entries whose Page is 0 or cannot be parsed are
-        // not consumed here, so they do not advance sum.
+        // number are appended as further lines. Entries whose Page is 0 or cannot be parsed, such
+        // as a heading row, are passed over.
         while (sum < totalCount)
         {
             DZGModel dzg = jsonModel.data[sum];
@@ -264,6 +264,11 @@ public class DataManager : MonoBehaviour
                     maxMestory.Add(mestory);
                 }
                 levels.Add(level);
+            }
+            else
+            {
+                sum++;
+                continue;
             }
             maxPage = page;
         }
@@ -416,6 +421,11 @@ public class DataManager : MonoBehaviour
                 }
                 levels.Add(level);
             }
+            else
+            {
+                sum++;
+                continue;
+            }
             maxPage = page;
         }
         levels.Add(maxLevel);
@@ -499,6 +509,11 @@ public class DataManager : MonoBehaviour
                     maxMestory.Add(mestory);
                 }
                 levels.Add(level);
+            }
+            else
+            {
+                sum++;
+                continue;
             }
             maxPage = page;
         }

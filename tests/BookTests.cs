@@ -1,5 +1,12 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.Json.Nodes;
+using System.Threading.Tasks;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -65,5 +72,44 @@ public class BookTests
         foreach (string title in pagedBooks)
             Assert.True(DataManager.Instance.levelDict[title][3].IsLearned);
         play.Dispose();
+    }
+
+    [Fact]
+    public async Task AHeadingRowWithNoPageIsPassedOverInThePagedBooks()
+    {
+        using (Play play = new Play())
+        {
+            play.Do("wait 0");
+            DataManager shipped = DataManager.Instance;
+            GameObject holder = new GameObject("Books");
+            holder.SetActive(false);
+            DataManager data = holder.AddComponent<DataManager>();
+            foreach (FieldInfo field in typeof(DataManager).GetFields().Where(f => f.FieldType == typeof(TextAsset)))
+                field.SetValue(data, field.GetValue(shipped));
+            data.dzgJson = WithHeading(data.dzgJson);
+            data.szjJson = WithHeading(data.szjJson);
+            data.qzwJson = WithHeading(data.qzwJson);
+            DataManager.Instance = null;
+            holder.SetActive(true);
+            Task load = Task.Run(() => Engine.Run(1f));
+            Assert.Same(load, await Task.WhenAny(load, Task.Delay(10000)));
+            Assert.Equal(1f, data.loadProgress, 4);
+            foreach (string title in pagedBooks)
+                Assert.Equal(shipped.levelDict[title].Select(level => level.desContent), data.levelDict[title].Select(level => level.desContent));
+        }
+    }
+
+    // The book with a heading row, one with no page, put before its second page.
+    static TextAsset WithHeading(TextAsset book)
+    {
+        JsonNode json = JsonNode.Parse(AvoEx.AesEncryptor.Decrypt(book.text));
+        JsonArray entries = json["data"].AsArray();
+        entries.Insert(entries.IndexOf(entries.First(entry => (string)entry["Page"] == "2")), new JsonObject { ["Title"] = "入则孝" });
+        using (Aes aes = Aes.Create())
+        {
+            aes.Key = Encoding.ASCII.GetBytes("WordPuzzleKey128");
+            byte[] text = aes.EncryptCbc(Encoding.UTF8.GetBytes(json.ToJsonString()), Encoding.ASCII.GetBytes("WordPuzzleIV0128"), PaddingMode.PKCS7);
+            return new TextAsset(Convert.ToBase64String(text));
+        }
     }
 }
