@@ -4,10 +4,10 @@ public class AlertController : MonoBehaviour
 {
     private Vector3 orginalPos;
 	// Use this for initialization
-    void Start()
+    void Awake()
     {
-        // Captured once, on the first frame the panel is active; Show slides the content back to
-        // this point.
+        // Captured once, when the panel first becomes active, before the first Show moves the
+        // content; Show slides the content back to this point.
         orginalPos = transform.position;
     }
     public void Show()

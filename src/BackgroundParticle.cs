@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class BackgroundParticle : MonoBehaviour
 {
-    public BackgroundParticle Instanced;
+    public static BackgroundParticle Instanced;
 
     private void Awake()
     {

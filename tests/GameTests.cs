@@ -21,6 +21,9 @@ public class GameTests
             Engine.Run(1f);
             Assert.InRange(bar.fillAmount, 0.1f, 0.9f);
             Assert.Contains("== scene Start ==", play.Do("wait 2"));
+            Application.LoadLevel("Loading");
+            Assert.Contains("== scene Start ==", play.Do("wait 3"));
+            Assert.Single(Object.FindObjectsOfType<BackgroundParticle>());
         }
     }
 
@@ -168,7 +171,10 @@ public class GameTests
         using (Play play = new Play())
         {
             play.Exam();
+            Transform panel = Play.Find<UIAction>().shopAlert.transform;
+            panel.localPosition = new Vector3(0, 2, 0);
             play.Do("click Shop", "click WatchAd");
+            Assert.Equal(panel.position, panel.Find("Content").position);
             Assert.Equal("当前还剩下10个提示。", play.Text("shopAlertLabel"));
             Assert.Equal("暂无广告视频，请稍后再试", play.Text("alertTip"));
             RewardBasedVideoAd.Instance.FillForTest();
