@@ -49,7 +49,6 @@ public class HelpController : MonoBehaviour {
 
 	public void ShowHelpFore(){
 		BackgroundMusic.Instance.PlayEffect (SoundType.Button);
-		BackgroundMusic.Instance.PlayEffect (SoundType.Button);
 		Vector3 mov = helpThree.transform.position;
 		helpThree.GetComponent<RectTransform> ().DOMoveX (mov.x-helpThree.GetComponent<RectTransform>().rect.width/100f, 0.68f).OnComplete(()=>{
 			helpThree.SetActive(false);

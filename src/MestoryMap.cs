@@ -166,7 +166,7 @@ public class MestoryMap:MonoBehaviour
             Vector2 mestoryPanSize = mestoryPanRect.rect.size;
             GridLayoutGroup mestoryLayOut = mestoryPannel.GetComponent<GridLayoutGroup>();
             float cellHeight = (mestoryPanSize.y - mestoryLayOut.padding.top - mestoryLayOut.padding.bottom) / cellCount;
-            float cellWidth = (mestoryPanSize.x - mestoryLayOut.padding.left - mestoryLayOut.padding.right) / cellCount;
+            float cellWidth = (mestoryPanSize.x - mestoryLayOut.padding.left - mestoryLayOut.padding.right) / cellWidthCount;
             // Square cells sized by the tighter axis, capped at 250.
             float cellSize = cellWidth > cellHeight ? cellHeight : cellWidth;
             cellSize = cellSize > 250f ? 250f : cellSize;
