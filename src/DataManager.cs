@@ -138,13 +138,13 @@ public class DataManager : MonoBehaviour
             // is above the stored value.
             level.IsLocked = (count - 1) > stardardLevel;
             level.Mestories = new MestoryModel[Math.Min(step, totalCount - sum)];
-            level.desTitle = "成语";
+            level.desTitle = cyTitle;
             level.desContent = string.Empty;
             for (int index = sum; index < sum + step && index < totalCount; index++)
             {
                 CYModel m = cy.data[index];
                 MestoryModel mestory = new MestoryModel();
-                mestory.Title = "成语";
+                mestory.Title = cyTitle;
                 mestory.Word = m.Title;
                 mestory.Description = m.Description;
                 mestory.Author = null;
@@ -244,7 +244,7 @@ public class DataManager : MonoBehaviour
                         break;
                     }
                 }
-								level.desTitle = "弟子规";
+								level.desTitle = dzgTitle;
 								// Every space- or newline-separated phrase of the page becomes one
 								// quiz item. All of them share the explanation of the page's first
 								// entry.
@@ -256,7 +256,7 @@ public class DataManager : MonoBehaviour
                 for (int i = 0; i < words.Count; i++)
                 {
                     MestoryModel mestory = new MestoryModel();
-                    mestory.Title = "弟子规";
+                    mestory.Title = dzgTitle;
                     mestory.Word = words[i];
                     mestory.Description = dzg.Content;
                     mestory.Author = null;
@@ -276,7 +276,7 @@ public class DataManager : MonoBehaviour
         // unlocks once the last page is complete and is learned once itself is complete.
         levels.Add(maxLevel);
         maxLevel.Title = "全文";
-        maxLevel.desTitle = "弟子规";
+        maxLevel.desTitle = dzgTitle;
         maxLevel.desContent = maxContent;
         maxLevel.IsLearned = (maxPage <= stardardLevel);
         maxLevel.IsLocked = (maxPage - 1 > stardardLevel);
