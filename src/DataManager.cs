@@ -117,7 +117,7 @@ public class DataManager : MonoBehaviour
         // PlayerPrefs must be read on the main thread, so this hops to Unity to read the saved
         // progress, then jumps back to the worker to decrypt and build levels.
         yield return Ninja.JumpToUnity;
-        var stardardLevel = this.CyCompleteLevel;
+        var completeLevel = this.CyCompleteLevel;
         yield return Ninja.JumpBack;
         BookModel<CYModel> cy = JsonUtility.FromJson<BookModel<CYModel>>(AvoEx.AesEncryptor.Decrypt(jsonText));
         List<LevelModel> cyLevels = new List<LevelModel>();
@@ -133,10 +133,10 @@ public class DataManager : MonoBehaviour
             // Levels are 0-based against the stored complete level, which starts at -1. With
             // nothing completed, level 0 is unlocked but not learned, and level 1 and beyond stay
             // locked.
-            level.IsLearned = count <= stardardLevel;
+            level.IsLearned = count <= completeLevel;
             // A level unlocks once the one before it is complete: level n stays locked while n-1
             // is above the stored value.
-            level.IsLocked = (count - 1) > stardardLevel;
+            level.IsLocked = (count - 1) > completeLevel;
             level.Mestories = new MestoryModel[Math.Min(step, totalCount - sum)];
             level.desTitle = cyTitle;
             level.desContent = string.Empty;
@@ -198,7 +198,7 @@ public class DataManager : MonoBehaviour
     IEnumerator DeserializedDZG(string jsonText)
     {
         yield return Ninja.JumpToUnity;
-        var stardardLevel = this.DZGCompleteLevel;
+        var completeLevel = this.DZGCompleteLevel;
         yield return Ninja.JumpBack;
         BookModel<DZGModel> jsonModel = JsonUtility.FromJson<BookModel<DZGModel>>(AvoEx.AesEncryptor.Decrypt(jsonText));
         List<LevelModel> levels = new List<LevelModel>();
@@ -225,8 +225,8 @@ public class DataManager : MonoBehaviour
                 LevelModel level = new LevelModel();
                 // Page numbers are 1-based, so page-1 is the level index that is compared with the
                 // stored progress.
-                level.IsLearned = page - 1 <= stardardLevel;
-                level.IsLocked = (page - 1 - 1) > stardardLevel;
+                level.IsLearned = page - 1 <= completeLevel;
+                level.IsLocked = (page - 1 - 1) > completeLevel;
                 level.Title = IntToChinese(page);
                 wholeContent = dzg.Title + "\n";
                 while (sum < totalCount)
@@ -278,8 +278,8 @@ public class DataManager : MonoBehaviour
         maxLevel.Title = "全文";
         maxLevel.desTitle = dzgTitle;
         maxLevel.desContent = maxContent;
-        maxLevel.IsLearned = (maxPage <= stardardLevel);
-        maxLevel.IsLocked = (maxPage - 1 > stardardLevel);
+        maxLevel.IsLearned = (maxPage <= completeLevel);
+        maxLevel.IsLocked = (maxPage - 1 > completeLevel);
         maxLevel.Mestories = maxMestory.ToArray();
         yield return Ninja.JumpToUnity;
         this.levelDict.Add(dzgTitle, levels);
@@ -296,11 +296,11 @@ public class DataManager : MonoBehaviour
     IEnumerator DeserializedJCSC(string jsonText)
     {
         yield return Ninja.JumpToUnity;
-        var stardardLevel = this.JCSCCompleteLevel;
+        var completeLevel = this.JCSCCompleteLevel;
         yield return Ninja.JumpBack;
         BookModel<JCSCModel> jcsc = JsonUtility.FromJson<BookModel<JCSCModel>>(AvoEx.AesEncryptor.Decrypt(jsonText));
-        List<LevelModel> jscsLevels = new List<LevelModel>();
-        jscsLevels.Clear();
+        List<LevelModel> jcscLevels = new List<LevelModel>();
+        jcscLevels.Clear();
         int totalCount = jcsc.data.Length;
         int count = 0;
         int sum = 0;
@@ -325,8 +325,8 @@ public class DataManager : MonoBehaviour
             // The level index here is sum, the entry's position in the data, so skipped entries
             // still use up an index. Saved progress therefore lines up with data order, not with
             // the count of levels shown.
-            level.IsLearned = sum <= stardardLevel;
-            level.IsLocked = (sum - 1) > stardardLevel;
+            level.IsLearned = sum <= completeLevel;
+            level.IsLocked = (sum - 1) > completeLevel;
             level.Mestories = new MestoryModel[words.Count];
             for (int i = 0; i < words.Count; ++i)
             {
@@ -343,11 +343,11 @@ public class DataManager : MonoBehaviour
             if (model.Author != null && !model.Author.Contains("<null>"))
                 level.desContent = "[作者]：" + model.Author + "\n";
             level.desContent += model.Content.Replace("$", String.Empty) + "\n[释义]：" + model.fy.Replace("$", String.Empty);
-            jscsLevels.Add(level);
+            jcscLevels.Add(level);
             sum++;
         }
         yield return Ninja.JumpToUnity;
-        this.levelDict.Add(jcscTitle, jscsLevels);
+        this.levelDict.Add(jcscTitle, jcscLevels);
         this.levelUpdateFunc.Add(jcscTitle, (obj) => { if (obj > this.JCSCCompleteLevel) this.JCSCCompleteLevel = obj; });
         loadProgress += 1.0f / loadCount;
     }
@@ -362,7 +362,7 @@ public class DataManager : MonoBehaviour
     IEnumerator DeserializedSZJ(string jsonText)
     {
         yield return Ninja.JumpToUnity;
-        var stardardLevel = this.SZJCompleteLevel;
+        var completeLevel = this.SZJCompleteLevel;
         yield return Ninja.JumpBack;
         BookModel<SZJModel> jsonModel = JsonUtility.FromJson<BookModel<SZJModel>>(AvoEx.AesEncryptor.Decrypt(jsonText));
         List<LevelModel> levels = new List<LevelModel>();
@@ -384,8 +384,8 @@ public class DataManager : MonoBehaviour
             {
                 sum++;
                 LevelModel level = new LevelModel();
-                level.IsLearned = page - 1 <= stardardLevel;
-                level.IsLocked = (page - 1 - 1) > stardardLevel;
+                level.IsLearned = page - 1 <= completeLevel;
+                level.IsLocked = (page - 1 - 1) > completeLevel;
                 level.Title = IntToChinese(page);
                 wholeContent = model.Title + "\n";
                 while (sum < totalCount)
@@ -432,8 +432,8 @@ public class DataManager : MonoBehaviour
         maxLevel.Title = "全文";
         maxLevel.desTitle = szjTitle;
         maxLevel.desContent = maxContent;
-        maxLevel.IsLearned = (maxPage <= stardardLevel);
-        maxLevel.IsLocked = (maxPage - 1 > stardardLevel);
+        maxLevel.IsLearned = (maxPage <= completeLevel);
+        maxLevel.IsLocked = (maxPage - 1 > completeLevel);
         maxLevel.Mestories = maxMestory.ToArray();
         yield return Ninja.JumpToUnity;
         this.levelDict.Add(szjTitle, levels);
@@ -451,7 +451,7 @@ public class DataManager : MonoBehaviour
     IEnumerator DeserializedQZW(string jsonText)
     {
         yield return Ninja.JumpToUnity;
-        var stardardLevel = this.QZWCompleteLevel;
+        var completeLevel = this.QZWCompleteLevel;
         yield return Ninja.JumpBack;
         BookModel<QZWModel> jsonModel = JsonUtility.FromJson<BookModel<QZWModel>>(AvoEx.AesEncryptor.Decrypt(jsonText));
         List<LevelModel> levels = new List<LevelModel>();
@@ -473,8 +473,8 @@ public class DataManager : MonoBehaviour
             {
                 sum++;
                 LevelModel level = new LevelModel();
-                level.IsLearned = page - 1 <= stardardLevel;
-                level.IsLocked = (page - 1 - 1) > stardardLevel;
+                level.IsLearned = page - 1 <= completeLevel;
+                level.IsLocked = (page - 1 - 1) > completeLevel;
                 level.Title = IntToChinese(page);
                 wholeContent = model.Title + "\n";
                 while (sum < totalCount)
@@ -521,8 +521,8 @@ public class DataManager : MonoBehaviour
         maxLevel.Title = "全文";
         maxLevel.desTitle = qzwTitle;
         maxLevel.desContent = maxContent;
-        maxLevel.IsLearned = (maxPage <= stardardLevel);
-        maxLevel.IsLocked = (maxPage - 1 > stardardLevel);
+        maxLevel.IsLearned = (maxPage <= completeLevel);
+        maxLevel.IsLocked = (maxPage - 1 > completeLevel);
         maxLevel.Mestories = maxMestory.ToArray();
         yield return Ninja.JumpToUnity;
         this.levelDict.Add(qzwTitle, levels);
@@ -540,7 +540,7 @@ public class DataManager : MonoBehaviour
     IEnumerator DeserializedLY(string jsonText)
     {
         yield return Ninja.JumpToUnity;
-        var stardardLevel = this.LYCompleteLevel;
+        var completeLevel = this.LYCompleteLevel;
         yield return Ninja.JumpBack;
         BookModel<LYModel> json = JsonUtility.FromJson<BookModel<LYModel>>(AvoEx.AesEncryptor.Decrypt(jsonText));
         List<LevelModel> levels = new List<LevelModel>();
@@ -569,8 +569,8 @@ public class DataManager : MonoBehaviour
             // The title number comes from the data position, so a skipped entry leaves a gap in
             // the level numbering.
             level.Title = IntToChinese(sum + 1);
-            level.IsLearned = sum <= stardardLevel;
-            level.IsLocked = (sum - 1) > stardardLevel;
+            level.IsLearned = sum <= completeLevel;
+            level.IsLocked = (sum - 1) > completeLevel;
             level.Mestories = new MestoryModel[words.Count];
             for (int i = 0; i < words.Count; i++)
             {
@@ -601,7 +601,7 @@ public class DataManager : MonoBehaviour
     IEnumerator DeserializedCZBS(string jsonText)
     {
         yield return Ninja.JumpToUnity;
-        var stardardLevel = this.CZBSCompleteLevel;
+        var completeLevel = this.CZBSCompleteLevel;
         yield return Ninja.JumpBack;
         BookModel<CommonModel> json = JsonUtility.FromJson<BookModel<CommonModel>>(AvoEx.AesEncryptor.Decrypt(jsonText));
         List<LevelModel> levels = new List<LevelModel>();
@@ -629,8 +629,8 @@ public class DataManager : MonoBehaviour
             level.Title = model.Title;
             if (model.Author != null && model.Author.Length > 0)
                 level.Title += "\n" + model.Author;
-            level.IsLearned = sum <= stardardLevel;
-            level.IsLocked = (sum - 1) > stardardLevel;
+            level.IsLearned = sum <= completeLevel;
+            level.IsLocked = (sum - 1) > completeLevel;
             level.Mestories = new MestoryModel[words.Count];
             for (int i = 0; i < words.Count; ++i)
             {
@@ -662,7 +662,7 @@ public class DataManager : MonoBehaviour
     IEnumerator DeserializedGZBS(string jsonText)
     {
         yield return Ninja.JumpToUnity;
-        var stardardLevel = this.GZBSCompleteLevel;
+        var completeLevel = this.GZBSCompleteLevel;
         yield return Ninja.JumpBack;
         BookModel<CommonModel> json = JsonUtility.FromJson<BookModel<CommonModel>>(AvoEx.AesEncryptor.Decrypt(jsonText));
         List<LevelModel> levels = new List<LevelModel>();
@@ -690,8 +690,8 @@ public class DataManager : MonoBehaviour
             level.Title = model.Title;
             if (model.Author != null && model.Author.Length > 0)
                 level.Title += "\n" + model.Author;
-            level.IsLearned = sum <= stardardLevel;
-            level.IsLocked = (sum - 1) > stardardLevel;
+            level.IsLearned = sum <= completeLevel;
+            level.IsLocked = (sum - 1) > completeLevel;
             level.Mestories = new MestoryModel[words.Count];
             for (int i = 0; i < words.Count; ++i)
             {
@@ -723,7 +723,7 @@ public class DataManager : MonoBehaviour
     IEnumerator DeserializedPoetry(string jsonText)
     {
         yield return Ninja.JumpToUnity;
-        var stardardLevel = this.POEMCompleteLevel;
+        var completeLevel = this.POEMCompleteLevel;
         yield return Ninja.JumpBack;
         BookModel<PoetryModel> json = JsonUtility.FromJson<BookModel<PoetryModel>>(AvoEx.AesEncryptor.Decrypt(jsonText));
         List<LevelModel> levels = new List<LevelModel>();
@@ -741,8 +741,8 @@ public class DataManager : MonoBehaviour
             level.Title = model.title;
             if (model.author != null && model.author.Length > 0)
                 level.Title += "\n" + model.author;
-            level.IsLearned = sum <= stardardLevel;
-            level.IsLocked = (sum - 1) > stardardLevel;
+            level.IsLearned = sum <= completeLevel;
+            level.IsLocked = (sum - 1) > completeLevel;
             level.Mestories = new MestoryModel[words.Count];
             for (int i = 0; i < words.Count; ++i)
             {
