@@ -205,7 +205,6 @@ public class DataManager : MonoBehaviour
         levels.Clear();
         int totalCount = jsonModel.data.Length;
         int sum = 0;
-        int count = 0;
         string wholeContent = string.Empty;
         LevelModel maxLevel = new LevelModel();
         List<MestoryModel> maxMestory = new List<MestoryModel>();
@@ -302,7 +301,6 @@ public class DataManager : MonoBehaviour
         List<LevelModel> jcscLevels = new List<LevelModel>();
         jcscLevels.Clear();
         int totalCount = jcsc.data.Length;
-        int count = 0;
         int sum = 0;
         while (sum < totalCount)
         {
@@ -369,7 +367,6 @@ public class DataManager : MonoBehaviour
         levels.Clear();
         int totalCount = jsonModel.data.Length;
         int sum = 0;
-        int count = 0;
         string wholeContent = string.Empty;
         LevelModel maxLevel = new LevelModel();
         List<MestoryModel> maxMestory = new List<MestoryModel>();
@@ -458,7 +455,6 @@ public class DataManager : MonoBehaviour
         levels.Clear();
         int totalCount = jsonModel.data.Length;
         int sum = 0;
-        int count = 0;
         string wholeContent = string.Empty;
         LevelModel maxLevel = new LevelModel();
         List<MestoryModel> maxMestory = new List<MestoryModel>();
@@ -607,7 +603,6 @@ public class DataManager : MonoBehaviour
         List<LevelModel> levels = new List<LevelModel>();
         levels.Clear();
         int totalCount = json.data.Length;
-        int count = 0;
         int sum = 0;
         while (sum < totalCount)
         {
@@ -668,7 +663,6 @@ public class DataManager : MonoBehaviour
         List<LevelModel> levels = new List<LevelModel>();
         levels.Clear();
         int totalCount = json.data.Length;
-        int count = 0;
         int sum = 0;
         while (sum < totalCount)
         {
@@ -729,7 +723,6 @@ public class DataManager : MonoBehaviour
         List<LevelModel> levels = new List<LevelModel>();
         levels.Clear();
         int totalCount = json.data.Length;
-        int count = 0;
         int sum = 0;
         while (sum < totalCount)
         {

@@ -16,8 +16,6 @@ public class HelpController : MonoBehaviour {
 	public GameObject canclePannel;
 	public static string nextScene;
 
-	private static Action dp;
-	
 	void Start () {
 		EnterScene ();
 	}

@@ -5,7 +5,6 @@ public class SettingController : MonoBehaviour {
     public Text soundOnoff;
     public StartUIController controller;
     public Text language;
-    static System.Action eh;
     void Start() {
         // The label shows the action to take, not the current state: when sound is 1, it offers
         // "关".
