@@ -152,12 +152,12 @@ public class GameController : MonoBehaviour {
 
 		AnswerClickCount++;
 
-		if (mestoryIndex >= 0 && mestoryIndex < map.data.mestroies.Length) {
+		if (mestoryIndex >= 0 && mestoryIndex < map.data.mestories.Length) {
 
 
 			DesPannel des = desPannel.GetComponent<DesPannel> ();
 
-			MestoryModel model = map.data.mestroies [mestoryIndex];
+			MestoryModel model = map.data.mestories [mestoryIndex];
 			var titleStr = string.Empty;
 			if (model.Title != null) {
 				// Stacks the title vertically with one character per line and drops the last

@@ -16,16 +16,16 @@ public struct MapPosition{
 }
 
 /// <summary>
-/// Idioms for the selected level. If the index is out of range, mestroies keeps its previous value.
+/// Idioms for the selected level. If the index is out of range, mestories keeps its previous value.
 /// </summary>
 public class MestoryData : MonoBehaviour {
-    public MestoryModel[] mestroies;
+    public MestoryModel[] mestories;
 
 	void Awake()
 	{
 		int index = GameManager.Instance.SelectIndex;
 		if (index >= 0 && index < GameManager.Instance.levelModel.Count) {
-			mestroies = GameManager.Instance.levelModel [index].Mestories;
+			mestories = GameManager.Instance.levelModel [index].Mestories;
 		}
 	}
 

@@ -85,7 +85,7 @@ public class MestoryMap:MonoBehaviour
 
         ResetMestoryAndAnswer();
 
-        MestoryModel[] mestories = data.mestroies;
+        MestoryModel[] mestories = data.mestories;
         // With an index past the last riddle, the board stays cleared and currentIndex is
         // unchanged.
         if (index < mestories.Length)
@@ -355,7 +355,7 @@ public class MestoryMap:MonoBehaviour
     /// </summary>
     public bool AllComplete()
     {
-        if (currentIndex + currentMestoryCount < data.mestroies.Length)
+        if (currentIndex + currentMestoryCount < data.mestories.Length)
         {
             return false;
         }
@@ -368,7 +368,7 @@ public class MestoryMap:MonoBehaviour
     /// </summary>
     public bool ContinueMapCreate()
     {
-        if (currentIndex + currentMestoryCount < data.mestroies.Length)
+        if (currentIndex + currentMestoryCount < data.mestories.Length)
         {
             CreateMap(currentIndex + currentMestoryCount);
             return true;

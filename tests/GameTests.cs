@@ -159,7 +159,7 @@ public class GameTests
             Assert.Equal(2, map.currentIndex);
             play.Do("click Reset");
             Assert.Equal(0, map.currentIndex);
-            Assert.Equal(map.data.mestroies[0].Word, map.answer1String);
+            Assert.Equal(map.data.mestories[0].Word, map.answer1String);
             Assert.False(map.answer1Complete);
             Assert.Contains("== scene Start ==", play.Do("click Back"));
         }
