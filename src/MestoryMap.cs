@@ -115,16 +115,16 @@ public class MestoryMap:MonoBehaviour
             // Picks the smallest board that holds all letters. 7 letters give 9 tiles in 3 rows of
             // 3 with 2 fillers; 13 letters give 16 tiles in 4 rows of 4.
             int[] wordCounts = { 4, 6, 9, 12, 16, 20 };
-            int[] rowOrCoumn = { 2, 3, 3, 4, 4, 4 };
+            int[] rowCounts = { 2, 3, 3, 4, 4, 4 };
 
             int bigRectSize = 20;
-            int cellCount = 4;
+            int rowCount = 4;
             for (int i = 0; i < wordCounts.Length; i++)
             {
                 if (appearWordCount <= wordCounts[i])
                 {
                     bigRectSize = wordCounts[i];
-                    cellCount = rowOrCoumn[i];
+                    rowCount = rowCounts[i];
                     break;
                 }
             }
@@ -156,21 +156,21 @@ public class MestoryMap:MonoBehaviour
             }
 
             // Tiles per row: 4/2=2, 6/3=2, 9/3=3, 12/4=3, 16/4=4, 20/4=5.
-            int cellWidthCount = bigRectSize / cellCount;
+            int columnCount = bigRectSize / rowCount;
 
             //把地图字转成二维数组。
-            char[,] wordCodePanel = GenerWordMap(cellCount, cellWidthCount, string.Join(string.Empty, bigMapWord.ToArray()));
+            char[,] wordCodePanel = GenerWordMap(rowCount, columnCount, string.Join(string.Empty, bigMapWord.ToArray()));
 
             //初始化面版。
             RectTransform mestoryPanRect = mestoryPannel.GetComponent<RectTransform>();
             Vector2 mestoryPanSize = mestoryPanRect.rect.size;
             GridLayoutGroup mestoryLayOut = mestoryPannel.GetComponent<GridLayoutGroup>();
-            float cellHeight = (mestoryPanSize.y - mestoryLayOut.padding.top - mestoryLayOut.padding.bottom) / cellCount;
-            float cellWidth = (mestoryPanSize.x - mestoryLayOut.padding.left - mestoryLayOut.padding.right) / cellWidthCount;
+            float cellHeight = (mestoryPanSize.y - mestoryLayOut.padding.top - mestoryLayOut.padding.bottom) / rowCount;
+            float cellWidth = (mestoryPanSize.x - mestoryLayOut.padding.left - mestoryLayOut.padding.right) / columnCount;
             // Square cells sized by the tighter axis, capped at 250.
             float cellSize = cellWidth > cellHeight ? cellHeight : cellWidth;
             cellSize = cellSize > 250f ? 250f : cellSize;
-            mestoryLayOut.constraintCount = cellCount;
+            mestoryLayOut.constraintCount = rowCount;
             mestoryLayOut.cellSize = new Vector2(cellSize, cellSize);
 
             //填充地图。
@@ -180,15 +180,15 @@ public class MestoryMap:MonoBehaviour
                 QuestionCell cellComp = cell.GetComponent<QuestionCell>();
                 // Row-major order: cell i sits at row i / width and column i % width, the same
                 // indexing as wordCodePanel.
-                cellComp.pos = new MapPosition(i / cellWidthCount, i % cellWidthCount);
+                cellComp.pos = new MapPosition(i / columnCount, i % columnCount);
 
                 cell.GetComponent<Transform>().SetParent(mestoryPanRect);
                 cell.GetComponent<Transform>().localScale = Vector3.one;
                 cell.GetComponent<RectTransform>().localPosition = Vector3.zero;
                 questionCells.Add(cell);
 
-                cellComp.pos = new MapPosition(i / cellWidthCount, i % cellWidthCount);
-                cellComp.QuestionChar = wordCodePanel[i / cellWidthCount, i % cellWidthCount];
+                cellComp.pos = new MapPosition(i / columnCount, i % columnCount);
+                cellComp.QuestionChar = wordCodePanel[i / columnCount, i % columnCount];
 
             }
 
@@ -312,7 +312,7 @@ public class MestoryMap:MonoBehaviour
             return true;
         }
 
-        System.Collections.Generic.List<MapPosition> neiBours = new System.Collections.Generic.List<MapPosition>();
+        System.Collections.Generic.List<MapPosition> neighbours = new System.Collections.Generic.List<MapPosition>();
 
         for (int x = -1; x <= 1; x++)
         {
@@ -320,17 +320,17 @@ public class MestoryMap:MonoBehaviour
             {
                 if (x != 0 || y != 0)
                 {
-                    neiBours.Add(new MapPosition(x, y));
+                    neighbours.Add(new MapPosition(x, y));
                 }
             }
         }
 
-        while (neiBours.Count > 0)
+        while (neighbours.Count > 0)
         {
-            int index = Random.Range(0, neiBours.Count);
+            int index = Random.Range(0, neighbours.Count);
 
 
-            MapPosition curPos = new MapPosition(neiBours[index].x + pos.x, neiBours[index].y + pos.y);
+            MapPosition curPos = new MapPosition(neighbours[index].x + pos.x, neighbours[index].y + pos.y);
             if (curPos.x >= 0 && curPos.y >= 0 && curPos.x < rowLength && curPos.y < columnLength && map[curPos.x, curPos.y] == 0)
             {
                 map[curPos.x, curPos.y] = step;
@@ -344,7 +344,7 @@ public class MestoryMap:MonoBehaviour
                 }
             }
 
-            neiBours.RemoveAt(index);
+            neighbours.RemoveAt(index);
         }
 
         return false;
