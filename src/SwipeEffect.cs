@@ -27,7 +27,7 @@ public class SwipeEffect : MonoBehaviour
         // Pool factory: new effects start inactive under effectTrans.
         reuseQueue = new ReuseQueue<GameObject>(() =>
         {
-            GameObject effect = GameObject.Instantiate(effectPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject effect = GameObject.Instantiate(effectPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             effect.transform.SetParent(effectTrans);
             effect.SetActive(false);
 

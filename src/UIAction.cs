@@ -97,7 +97,7 @@ public class UIAction : MonoBehaviour, IAdShowComplete
 
             if (cirIndex < bgCircles.Length - 1)
             {
-                Image img = bgCir.GetComponent(typeof(Image)) as Image;
+                Image img = bgCir.GetComponent<Image>();
                 if (img != null)
                 {
                     int index = Random.Range(0, bgList.Count);
@@ -213,7 +213,7 @@ public class UIAction : MonoBehaviour, IAdShowComplete
     {
         BackgroundMusic.Instance.PlayEffect(SoundType.Button);
         quitImmediate = false;
-        DesPannel des = gameController.desPannel.GetComponent(typeof(DesPannel)) as DesPannel;
+        DesPannel des = gameController.desPannel.GetComponent<DesPannel>();
 
         LevelModel model = GameManager.Instance.GetCurrentModel();
         
