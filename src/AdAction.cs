@@ -52,8 +52,7 @@ public class AdAction : MonoBehaviour {
             CommonHelp.sharedInstance.GoogleRewardedPlay((Reward args) => {
                 DataManager.Instance.Tips += 2;
 
-                int count = DataManager.Instance.Tips;
-                tipCount.GetComponent<Text>().text = "当前还剩下" + count.ToString() + "个提示。";
+                tipCount.GetComponent<Text>().text = "当前还剩下" + DataManager.Instance.Tips.ToString() + "个提示。";
 
 
                 if (this.script != null)
@@ -71,8 +70,7 @@ public class AdAction : MonoBehaviour {
                 {
                     DataManager.Instance.Tips += 2;
 
-                    int count = DataManager.Instance.Tips;
-                    tipCount.GetComponent<Text>().text = "当前还剩下" + count.ToString() + "个提示。";
+                    tipCount.GetComponent<Text>().text = "当前还剩下" + DataManager.Instance.Tips.ToString() + "个提示。";
 
 
                     if (this.script != null)

@@ -10,12 +10,10 @@ public class ColorManger : MonoBehaviour
     /// </summary>
     public static Color HexColor(uint hex)
     {
-        Color c = new Color(((float)((hex & 0xff000000) >> 24)) / 255,
+        return new Color(((float)((hex & 0xff000000) >> 24)) / 255,
         ((float)((hex & 0x00ff0000) >> 16)) / 255,
         ((float)((hex & 0x0000ff00) >> 8)) / 255,
         ((float)((hex & 0x000000ff))) / 255);
-
-        return c;
     }
 
     /// <summary>

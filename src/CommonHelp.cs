@@ -133,12 +133,9 @@ public class CommonHelp : MonoBehaviour
 
     void RequestBanner()
     {
-        string bannerId = null;
         // Only the Android unit ids are read, whatever the platform. The same holds for the
         // interstitial and rewarded ids.
-        bannerId = androidBanner;
-
-        bannerView = new BannerView(bannerId, AdSize.SmartBanner, AdPosition.Bottom);
+        bannerView = new BannerView(androidBanner, AdSize.SmartBanner, AdPosition.Bottom);
         bannerView.OnAdFailedToLoad += this.BannerFaildedLoaded;
 
 
@@ -158,11 +155,8 @@ public class CommonHelp : MonoBehaviour
     {
 
         //初始化
-        string interstitialId = null;
-        interstitialId = androidInner;
-
         // One InterstitialAd instance is reused. It is reloaded after every close or failed load.
-        interstitial = new InterstitialAd(interstitialId);
+        interstitial = new InterstitialAd(androidInner);
 
         interstitial.OnAdClosed += this.InterstitialClose;
         interstitial.OnAdFailedToLoad += this.InterstitialFailed;
@@ -239,10 +233,7 @@ public class CommonHelp : MonoBehaviour
 		// Requests the next video 10 seconds after a reward.
 		StartCoroutine (DelayDo (() => {
 
-			string adUnitId = null;
-			adUnitId = androidRewardVideo;
-
-			RewardBasedVideoAd.Instance.LoadAd (BuildAdRequest (), adUnitId);
+			RewardBasedVideoAd.Instance.LoadAd (BuildAdRequest (), androidRewardVideo);
 
 		}, 10));
     }
@@ -251,10 +242,7 @@ public class CommonHelp : MonoBehaviour
 	{
 		StartCoroutine (DelayDo (() => {
 
-			string adUnitId = null;
-			adUnitId = androidRewardVideo;
-
-			RewardBasedVideoAd.Instance.LoadAd (BuildAdRequest (), adUnitId);
+			RewardBasedVideoAd.Instance.LoadAd (BuildAdRequest (), androidRewardVideo);
 
 		}, 60));
 	}
@@ -265,16 +253,13 @@ public class CommonHelp : MonoBehaviour
 	/// </summary>
 	void RequestRewardVideo() {
 
-		string adUnitId = null;
-		adUnitId = androidRewardVideo;
-
 		RewardBasedVideoAd rewardBasedVideo = RewardBasedVideoAd.Instance;
 
 		rewardBasedVideo.OnAdRewarded += HandleRewardBasedVideoRewarded;
 
 		rewardBasedVideo.OnAdFailedToLoad += RewardBasedVideoLoadedFailed;
 
-		rewardBasedVideo.LoadAd(BuildAdRequest(), adUnitId);
+		rewardBasedVideo.LoadAd(BuildAdRequest(), androidRewardVideo);
 
 	}
     #endregion
@@ -284,8 +269,7 @@ public class CommonHelp : MonoBehaviour
     private void InitUnityAds()
     {
         // Validate Game ID
-        string gameId = null;
-        gameId = androidGameId;
+        string gameId = androidGameId;
 
         if (string.IsNullOrEmpty(gameId))
         {
@@ -491,7 +475,7 @@ public class CommonHelp : MonoBehaviour
     public static void Share()
     {
         Umeng.Analytics.Event("share");
-        string path = CaptureScreenshot("share.png");
+        CaptureScreenshot("share.png");
 
     }
 

@@ -59,8 +59,7 @@ public class GameManager : MonoBehaviour {
             // simplified Chinese, 0 otherwise. From then on the stored value wins.
             int result = PlayerPrefs.GetInt("发送到2312说得werewolfyuyan", -1);
             if(result == -1){
-                SystemLanguage D = Application.systemLanguage;
-                if (D == SystemLanguage.ChineseSimplified) {
+                if (Application.systemLanguage == SystemLanguage.ChineseSimplified) {
                     PlayerPrefs.SetInt("发送到2312说得werewolfyuyan", 1);
                     return 1;
                 }
