@@ -132,19 +132,19 @@ public class UIAction : MonoBehaviour, IAdShowComplete
             scoreLabel.gameObject.SetActive(true);
             int score = 50;
             // Standard time is 18 seconds per riddle of the first level model. Elapsed / standard
-            // (integer division) is clamped to 1..2, so score2 is 50 when the level ends in under
-            // twice the standard time and 0 otherwise. With 5 riddles the standard is 90 s: 170 s
-            // gives 1, so 50; 180 s gives 2, so 0.
-            int txt = GameManager.Instance.levelModel [0].Mestories.Length*18;
-            int count = ((int)(System.DateTime.Now - gameController.time).TotalSeconds);
-            int score1 = count / txt;
-            score1 = score1 < 1 ? 1 : score1;
-            score1 = score1 > 2 ? 2 : score1;
-            int score2 = 50 * ((1-score1)+1);
-            Debug.Log("标准时间:"+txt +"  使用时间:"+count  + "  得分："+score2);
+            // (integer division) is clamped to 1..2, so timeScore is 50 when the level ends in
+            // under twice the standard time and 0 otherwise. With 5 riddles the standard is 90 s:
+            // 170 s gives 1, so 50; 180 s gives 2, so 0.
+            int standardTime = GameManager.Instance.levelModel [0].Mestories.Length*18;
+            int useTime = ((int)(System.DateTime.Now - gameController.time).TotalSeconds);
+            int timeRatio = useTime / standardTime;
+            timeRatio = timeRatio < 1 ? 1 : timeRatio;
+            timeRatio = timeRatio > 2 ? 2 : timeRatio;
+            int timeScore = 50 * ((1-timeRatio)+1);
+            Debug.Log("标准时间:"+standardTime +"  使用时间:"+useTime  + "  得分："+timeScore);
             // Base 50 plus the time bonus, minus half of the tip and answer clicks combined,
             // rounded down: 3 + 2 clicks cost 2.
-            score += score2 - (gameController.TipClickCount + gameController.AnswerClickCount) / 2;
+            score += timeScore - (gameController.TipClickCount + gameController.AnswerClickCount) / 2;
             if (score > GameManager.Instance.HighScore)
             {
                 scoreLabel.text = "新纪录\n" + GameManager.Instance.HighName(score);
@@ -179,12 +179,12 @@ public class UIAction : MonoBehaviour, IAdShowComplete
 		// exactly 0 just fills to full, over a longer 0.68 s.
 		if(beforeProgress > afterProgress)
 		{
-			float sfillDelay = 0.3f;
+			float fillDuration = 0.3f;
 			if(afterProgress == 0)
 			{
-				sfillDelay = 0.68f;
+				fillDuration = 0.68f;
 			}
-			progressBar.transform.Find("slider").GetComponent<Image>().DOFillAmount(1f,sfillDelay).SetDelay(step1Delay + (bgCircles.Length+1 ) * circleDelay).OnComplete(()=>{
+			progressBar.transform.Find("slider").GetComponent<Image>().DOFillAmount(1f,fillDuration).SetDelay(step1Delay + (bgCircles.Length+1 ) * circleDelay).OnComplete(()=>{
 				
 				progressBar.transform.Find("slider").GetComponent<Image>().fillAmount = 0;
 				if(afterProgress != 0)
@@ -196,8 +196,8 @@ public class UIAction : MonoBehaviour, IAdShowComplete
 
 	else
 		{
-			float fillAmountDelay = 0.68f;
-			progressBar.transform.Find("slider").GetComponent<Image>().DOFillAmount(afterProgress, fillAmountDelay).SetEase(Ease.OutSine).SetDelay(step1Delay + (bgCircles.Length + 1) * circleDelay);
+			float fillDuration = 0.68f;
+			progressBar.transform.Find("slider").GetComponent<Image>().DOFillAmount(afterProgress, fillDuration).SetEase(Ease.OutSine).SetDelay(step1Delay + (bgCircles.Length + 1) * circleDelay);
 		}
 
         // Leaves for the next scene after 4 s unless ShowDesPannel has cleared quitImmediate.
