@@ -2,13 +2,13 @@ using UnityEngine;
 using DG.Tweening;
 public class AlertController : MonoBehaviour
 {
-    private Vector3 orginalPos;
+    private Vector3 originalPos;
 	// Use this for initialization
     void Awake()
     {
         // Captured once, when the panel first becomes active, before the first Show moves the
         // content; Show slides the content back to this point.
-        orginalPos = transform.position;
+        originalPos = transform.position;
     }
     public void Show()
     {
@@ -17,7 +17,7 @@ public class AlertController : MonoBehaviour
         // Starts the content lower by its rect height over 100, so a 500-high rect rises 5 units.
         go.position = go.position - (go.GetComponent<RectTransform>().rect.height / 100f * Vector3.up);
         GetComponent<CanvasGroup>().DOFade(1,0.38f).SetEase(Ease.OutBack);
-        go.GetComponent<RectTransform>().DOMove(orginalPos, 0.38f).SetEase(Ease.OutBack); 
+        go.GetComponent<RectTransform>().DOMove(originalPos, 0.38f).SetEase(Ease.OutBack); 
     }
     public void Hide()
     {

@@ -136,7 +136,7 @@ public class CommonHelp : MonoBehaviour
         // Only the Android unit ids are read, whatever the platform. The same holds for the
         // interstitial and rewarded ids.
         bannerView = new BannerView(androidBanner, AdSize.SmartBanner, AdPosition.Bottom);
-        bannerView.OnAdFailedToLoad += this.BannerFaildedLoaded;
+        bannerView.OnAdFailedToLoad += this.BannerFailedLoaded;
 
 
         bannerView.LoadAd(BuildAdRequest());
@@ -144,7 +144,7 @@ public class CommonHelp : MonoBehaviour
         bannerView.Show();
     }
 
-    void BannerFaildedLoaded(object sender, AdFailedToLoadEventArgs args)
+    void BannerFailedLoaded(object sender, AdFailedToLoadEventArgs args)
     {
     }
     #endregion
@@ -417,13 +417,13 @@ public class CommonHelp : MonoBehaviour
         }
 
         //提交成就
-        public void ReportProgress(int progress, string archivmentId, System.Action<bool> handle)
+        public void ReportProgress(int progress, string achievementId, System.Action<bool> handle)
         {
             if (Social.localUser.authenticated)
             {
                 // Social.ReportProgress takes the id first and the progress second, the reverse of
                 // this method's parameters.
-                Social.ReportProgress(archivmentId, progress, HandleProgressReported);
+                Social.ReportProgress(achievementId, progress, HandleProgressReported);
             }
 
 
@@ -519,7 +519,7 @@ public class CommonHelp : MonoBehaviour
 
 
     string categoryId = string.Empty;
-    string archivmentId = string.Empty;
+    string achievementId = string.Empty;
 
     GameCenterManager gcManager = new GameCenterManager();
 

@@ -16,19 +16,19 @@ public class FontLocale : MonoBehaviour {
 		if (label != null) {
 			// Subscribes only when a Text is present; OnDestroy removes it under the same
 			// condition.
-			GameManager.LanguageChangeEvent += ChangeLanugate;
+			GameManager.LanguageChangeEvent += ChangeLanguage;
 
 		}
 
 	}
 
 	void Start() {
-		ChangeLanugate ();
+		ChangeLanguage ();
 	}
 
 
 
-	void ChangeLanugate() {
+	void ChangeLanguage() {
 		// 1 selects the simplified font; any other value selects the TW font.
 		if (GameManager.Instance.Language == 1) {
 
@@ -40,7 +40,7 @@ public class FontLocale : MonoBehaviour {
 	void OnDestroy() {
 		if (label != null) {
 
-			GameManager.LanguageChangeEvent -= ChangeLanugate;
+			GameManager.LanguageChangeEvent -= ChangeLanguage;
 		}
 
 	}

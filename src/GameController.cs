@@ -65,12 +65,12 @@ public class GameController : MonoBehaviour {
 			if (pressList.Count > 0) 
 			{
 				isComply = false;
-				GameObject obj1 = pressList [pressList.Count - 1];
-				QuestionCell questionCell1 = obj1.GetComponent<QuestionCell> ();
-				if (questionCell1 != null && questionCell != null) {
+				GameObject lastObj = pressList [pressList.Count - 1];
+				QuestionCell lastCell = lastObj.GetComponent<QuestionCell> ();
+				if (lastCell != null && questionCell != null) {
 
-					int i = Mathf.Abs (questionCell1.pos.x - questionCell.pos.x);
-					int j = Mathf.Abs (questionCell1.pos.y - questionCell.pos.y);
+					int i = Mathf.Abs (lastCell.pos.x - questionCell.pos.x);
+					int j = Mathf.Abs (lastCell.pos.y - questionCell.pos.y);
 
 					if (i <= 1 && j <= 1 && questionCell.QuestionChar != '&') {
 						

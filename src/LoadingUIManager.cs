@@ -28,8 +28,8 @@ public class LoadingUIManager : MonoBehaviour {
         if (isAsy) {
             if (animaObj != null && animaObj.GetComponent<RectTransform>() != null) {
 
-                RectTransform rectTrann = animaObj.GetComponent<RectTransform>();
-                rectTrann.DOScale(Vector3.zero, 0.3f).From().SetEase(Ease.OutBounce).OnComplete(() => {
+                RectTransform rectTrans = animaObj.GetComponent<RectTransform>();
+                rectTrans.DOScale(Vector3.zero, 0.3f).From().SetEase(Ease.OutBounce).OnComplete(() => {
 
                    
 
@@ -72,8 +72,8 @@ public class LoadingUIManager : MonoBehaviour {
                 // logo is missing, the loop keeps running and the scene never activates.
                 if (progress.fillAmount >= 0.9999 && animaObj != null && animaObj.GetComponent<RectTransform>() != null) {
 
-                    RectTransform rectTrann = animaObj.GetComponent<RectTransform>();
-                    rectTrann.DOScale(Vector3.zero, 0.3f).SetEase(Ease.InBack).OnComplete(() => {
+                    RectTransform rectTrans = animaObj.GetComponent<RectTransform>();
+                    rectTrans.DOScale(Vector3.zero, 0.3f).SetEase(Ease.InBack).OnComplete(() => {
                         // The scene is released only after the shrink tween finishes, so the exit
                         // animation always plays in full.
                         asyLevelLoad.allowSceneActivation = true;

@@ -220,9 +220,9 @@ public class StartUIController : MonoBehaviour {
 				slideCircle.DOFillAmount(slideAmount, 0.68f).SetEase(Ease.OutSine);
 				nameLabel.DOText(playerName, 0.68f);
 				nameLabel.DOFade(0.0f, 0.68f).From();
-				MRMYModel mry = DataManager.Instance.RandomMRMY(58);
-				string content = mry.Content;
-				string author = "——" + mry.Author;
+				MRMYModel mrmy = DataManager.Instance.RandomMRMY(58);
+				string content = mrmy.Content;
+				string author = "——" + mrmy.Author;
 				mrmyLabel.DOText(content, 0.68f);
 				mrmyAuthor.DOText(author, 0.2f).SetDelay(0.68f).OnComplete(() => {
 					// Input comes back only here, after the last intro tween.
