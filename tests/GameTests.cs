@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The jobs of the Loading, Start, Help and Game scenes, played through the host's commands.
+/// What the Loading, Start, Help and Game scenes do, played through the host's commands.
 /// </summary>
 public class GameTests
 {
